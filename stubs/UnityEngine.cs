@@ -47,7 +47,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> destroyed = new List<GameObject>();
 
-        internal static (string name, AsyncOperation operation) sceneToLoad;
+        internal static string sceneToLoad;
 
         public static void Print(string line)
         {
@@ -95,7 +95,7 @@ namespace UnityEngine
             coroutines.Clear();
             invokes.Clear();
             destroyed.Clear();
-            sceneToLoad = (null, null);
+            sceneToLoad = null;
             time = 0;
             hasQuit = false;
             Screen.s_SleepTimeout = SleepTimeout.SystemSetting;
@@ -154,18 +154,13 @@ namespace UnityEngine
             touches.Clear();
             keys.Clear();
 
-            if (sceneToLoad.name != null)
+            if (sceneToLoad != null)
             {
-                var (name, operation) = sceneToLoad;
-                foreach (var gameObject in scene)
-                {
-                    gameObject.m_Destroyed = true;
-                }
+                var name = sceneToLoad;
                 scene.Clear();
                 coroutines.Clear();
                 invokes.Clear();
-                sceneToLoad = (null, null);
-                operation.isDone = true;
+                sceneToLoad = null;
                 Print("scene loaded: " + name);
                 sceneBuilder(name);
             }
@@ -750,7 +745,10 @@ namespace UnityEngine
 
     public class AsyncOperation
     {
-        public bool isDone { get; internal set; }
+        /// <summary>
+        /// Never read once done: the scene that asked for the load is gone by then.
+        /// </summary>
+        public bool isDone { get; }
     }
 
     /// <summary>
@@ -818,9 +816,8 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            var operation = new AsyncOperation();
-            Player.sceneToLoad = (sceneName, operation);
-            return operation;
+            Player.sceneToLoad = sceneName;
+            return new AsyncOperation();
         }
     }
 }
