@@ -40,9 +40,8 @@ public class TheMainScript : MonoBehaviour
                 asyncOperation = SceneManager.LoadSceneAsync("AnimalScene");
                 break;
             default:
-                break;
+                yield break;
         }
-        // An unrecognised title leaves asyncOperation null, so this line throws.
         while (!asyncOperation.isDone)
         {
             yield return null;

@@ -215,11 +215,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes the object out of the scene at the end of the frame.
+        /// Takes a game object out of the scene at the end of the frame; other objects hold nothing
+        /// to free.
         /// </summary>
-        public static void Destroy(GameObject obj)
+        public static void Destroy(Object obj)
         {
-            Player.destroyed.Add(obj);
+            if (obj is GameObject gameObject)
+            {
+                Player.destroyed.Add(gameObject);
+            }
         }
 
         public override string ToString()

@@ -190,7 +190,7 @@ public class JobTests
     {
         var printed = Play(scene, command + " LEARN PLANTS", "wait 0.1", command + " KNOW ABOUT ANIMALS");
 
-        Assert.Equal(1, Count(printed, "NullReferenceException: "));
+        Assert.DoesNotContain("Exception", printed);
         Assert.Equal(1, Count(printed, "scene loaded: AnimalScene"));
     }
 

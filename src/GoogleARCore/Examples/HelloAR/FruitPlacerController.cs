@@ -67,6 +67,7 @@ namespace GoogleARCore.Examples.HelloAR
 		private bool isObjectSelected = true;
 
 		private GameObject arObject;
+		private Anchor anchor;
 		private float initialFingersDistance;
 		private Vector3 initialScale;
 		Touch touch;
@@ -450,6 +451,8 @@ namespace GoogleARCore.Examples.HelloAR
 									isObjectSelected = false;
 								}
 									break;
+							default:
+								return;
 							}
 
 							// Compensate for the hitPose rotation facing away from the raycast (i.e.
@@ -457,8 +460,11 @@ namespace GoogleARCore.Examples.HelloAR
 							arObject.transform.Rotate (0, k_ModelRotation, 0, Space.Self);
 
 							// Create an anchor to allow ARCore to track the hitpoint as understanding of
-							// the physical world evolves.
-							var anchor = hit.Trackable.CreateAnchor(hit.Pose);
+							// the physical world evolves; it replaces the previous one, whose model is gone.
+							if (anchor != null) {
+								Destroy (anchor.gameObject);
+							}
+							anchor = hit.Trackable.CreateAnchor(hit.Pose);
 
 							// Make the model a child of the anchor.
 							arObject.transform.parent = anchor.transform;
@@ -554,7 +560,9 @@ namespace GoogleARCore.Examples.HelloAR
 
 		public void SaveImage(string imageName)
 		{
-			NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(theTexture2D(), "KidsAR", imageName);
+			Texture2D tex2D = theTexture2D();
+			NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(tex2D, "KidsAR", imageName);
+			Destroy (tex2D);
 		}
 
 		/// <summary>
@@ -677,6 +685,9 @@ namespace GoogleARCore.Examples.HelloAR
 			case "KNOW ABOUT ANIMALS":
 				sceneloadtime = SceneManager.LoadSceneAsync("AnimalScene");
 				break;
+
+			default:
+				yield break;
 			}
 			while (!sceneloadtime.isDone) {
 				yield return null;

@@ -68,6 +68,11 @@ namespace GoogleARCore.Examples.HelloAR
         /// </summary>
         GameObject arObject;
 
+        /// <summary>
+        /// The anchor of the model last placed; it is removed when the next model is anchored.
+        /// </summary>
+        Anchor anchor;
+
         float rotationRate = 3f;
 
         float initialFingersDistance;
@@ -596,17 +601,20 @@ namespace GoogleARCore.Examples.HelloAR
                                         isObjectSelected = false;
                                     }
                                     break;
-                                // With an unknown letter arObject keeps its previous value, so the
-                                // rotate below acts on the old model or, after a deletion, on a
-                                // destroyed or null reference.
+                                // An unknown letter places nothing and leaves the current model as it is.
                                 default:
-                                    break;
+                                    return;
                             }
                             // Rotate the AR object, so it faces the first-person Camera
                             arObject.transform.Rotate(0, k_ModelRotation, 0, Space.Self);
 
-                            // Anchor the created Anchor in the place where the user touch the screen
-                            var anchor = hit.Trackable.CreateAnchor(hit.Pose);
+                            // Anchor the created Anchor in the place where the user touch the screen,
+                            // in place of the previous one, whose model is gone
+                            if (anchor != null)
+                            {
+                                Destroy(anchor.gameObject);
+                            }
+                            anchor = hit.Trackable.CreateAnchor(hit.Pose);
 
                             // Associate the created AR Object with the Anchor
                             arObject.transform.parent = anchor.transform;
@@ -729,7 +737,9 @@ namespace GoogleARCore.Examples.HelloAR
         /// </summary>
         public void SaveImage(string imageName)
         {
-            NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(theTexture2D(), "KidsAR", imageName);
+            Texture2D tex = theTexture2D();
+            NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(tex, "KidsAR", imageName);
+            Destroy(tex);
         }
 
         /// <summary>
@@ -779,7 +789,7 @@ namespace GoogleARCore.Examples.HelloAR
 
         /// <summary>
         /// Creates a screen-sized RGB texture from the current frame buffer. Each call makes a new
-        /// Texture2D and none of them is destroyed here.
+        /// Texture2D, which the caller destroys.
         /// </summary>
         public Texture2D theTexture2D()
         {
@@ -893,10 +903,8 @@ namespace GoogleARCore.Examples.HelloAR
                     asyncOperation = SceneManager.LoadSceneAsync("AnimalScene");
                     break;
                 default:
-                    break;
+                    yield break;
             }
-            // For any other title asyncOperation stays null and this line throws when the
-            // coroutine runs.
             while (!asyncOperation.isDone)
             {
                 yield return null;
