@@ -656,10 +656,10 @@ namespace GoogleARCore.Examples.HelloAR
 		{
 			GameObject[] allPlanes = GameObject.FindGameObjectsWithTag ("plane");
 			foreach (GameObject plane in allPlanes) {
-				Renderer r = plane.GetComponent <Renderer> () as Renderer;
-				DetectedPlaneVisualizer d = plane.GetComponent<DetectedPlaneVisualizer> () as DetectedPlaneVisualizer;
-				r.enabled = flag;
-				d.enabled = flag;
+				Renderer renderer = plane.GetComponent <Renderer> ();
+				DetectedPlaneVisualizer visualizer = plane.GetComponent<DetectedPlaneVisualizer> ();
+				renderer.enabled = flag;
+				visualizer.enabled = flag;
 		    }
 		}
 

@@ -874,9 +874,9 @@ namespace GoogleARCore.Examples.HelloAR
             foreach (GameObject obj in objList)
             {
                 Renderer renderer = obj.GetComponent<Renderer>();
-                DetectedPlaneVisualizer script = obj.GetComponent<DetectedPlaneVisualizer>();
+                DetectedPlaneVisualizer visualizer = obj.GetComponent<DetectedPlaneVisualizer>();
                 renderer.enabled = flag;
-                script.enabled = flag;
+                visualizer.enabled = flag;
             }
         }
 
