@@ -95,7 +95,7 @@ namespace GoogleARCore.Examples.HelloAR
 
 		private Animator animator;
 
-		private Vector3 startFingerPos;
+		private Vector3 fingerDelta;
 
 
 
@@ -476,8 +476,8 @@ namespace GoogleARCore.Examples.HelloAR
 
 			if (touch.phase == TouchPhase.Moved && Input.touchCount == 1 && arObject != null)
 			{
-				startFingerPos = touch.deltaPosition;
-				arObject.transform.Rotate (new Vector3(0,-startFingerPos.x,startFingerPos.z*0.5f) * 0.5f,Space.World);
+				fingerDelta = touch.deltaPosition;
+				arObject.transform.Rotate (new Vector3(0,-fingerDelta.x,fingerDelta.z*0.5f) * 0.5f,Space.World);
 
 			}
 
@@ -670,26 +670,26 @@ namespace GoogleARCore.Examples.HelloAR
 
         IEnumerator LoadMyScenes(string thescenename)
 		{
-			AsyncOperation sceneloadtime=null;
+			AsyncOperation asyncOperation=null;
 
 			switch(thescenename)
 			{
 			case "LEARN ALPHABETS":
-				sceneloadtime = SceneManager.LoadSceneAsync("AlphapetScene");
+				asyncOperation = SceneManager.LoadSceneAsync("AlphapetScene");
 				break;
 
 			case "KNOW ABOUT FRUITS & VEGETABLES":
-				sceneloadtime = SceneManager.LoadSceneAsync("FruitScene");
+				asyncOperation = SceneManager.LoadSceneAsync("FruitScene");
 				break;
 
 			case "KNOW ABOUT ANIMALS":
-				sceneloadtime = SceneManager.LoadSceneAsync("AnimalScene");
+				asyncOperation = SceneManager.LoadSceneAsync("AnimalScene");
 				break;
 
 			default:
 				yield break;
 			}
-			while (!sceneloadtime.isDone) {
+			while (!asyncOperation.isDone) {
 				yield return null;
 			}
 		}

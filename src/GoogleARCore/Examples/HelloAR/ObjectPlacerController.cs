@@ -89,7 +89,7 @@ namespace GoogleARCore.Examples.HelloAR
 
         int fingerCount = 0;
 
-        Vector3 startFingerPos;
+        Vector3 fingerDelta;
 
         /// <summary>
         /// Letter key for the next placement; only the single uppercase letters "A" to "Z" match a
@@ -628,8 +628,8 @@ namespace GoogleARCore.Examples.HelloAR
                     // x of 10 pixels turns the model -5 degrees.
                     if (arObject != null)
                     {
-                        startFingerPos = touch.deltaPosition;
-                        arObject.transform.Rotate(new Vector3(0, -startFingerPos.x, startFingerPos.z * 0.5f) * 0.5f, Space.World);
+                        fingerDelta = touch.deltaPosition;
+                        arObject.transform.Rotate(new Vector3(0, -fingerDelta.x, fingerDelta.z * 0.5f) * 0.5f, Space.World);
                     }
                 }
             }
@@ -750,8 +750,8 @@ namespace GoogleARCore.Examples.HelloAR
         {
             AndroidJavaClass unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             activityContext = unityClass.GetStatic<AndroidJavaObject>("currentActivity");
-            AndroidJavaClass ARrunnerActivity = new AndroidJavaClass("com.telteza.kidsar.utils.ShowButtons");
-            buttonsObject = ARrunnerActivity.CallStatic<AndroidJavaObject>("instance");
+            AndroidJavaClass buttons = new AndroidJavaClass("com.telteza.kidsar.utils.ShowButtons");
+            buttonsObject = buttons.CallStatic<AndroidJavaObject>("instance");
             buttonsObject.Call("setContext", activityContext);
 
             //this inner runOnUiThread block is so that the following call will be scheduled as an event on the Android UI thread.  (The thread Unity is running on is not the Android UI thread.)
