@@ -845,9 +845,6 @@ namespace GoogleARCore.Examples.HelloAR
 			Debug.Log ("I'm running on the Java UI thread!");
 		}
 
-		private static Dictionary<string, int> dc;
-		private static Dictionary<string, int> dd ;
-
 		public void ChangeTheVariable(string getvariable)
 		{
 		}
