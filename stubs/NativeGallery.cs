@@ -7,21 +7,15 @@ using UnityEngine;
 
 public static class NativeGallery
 {
-    public enum Permission
-    {
-        Granted = 1
-    }
-
     /// <summary>
     /// Writes the texture to &lt;gallery folder&gt;/&lt;album&gt;/&lt;filename&gt;.
     /// </summary>
-    public static Permission SaveImageToGallery(Texture2D image, string album, string filename)
+    public static void SaveImageToGallery(Texture2D image, string album, string filename)
     {
         var folder = Path.Combine(Environment.GetEnvironmentVariable("GALLERY_FOLDER") ?? "gallery", album);
         Directory.CreateDirectory(folder);
         var path = Path.Combine(folder, filename);
         File.WriteAllBytes(path, image.EncodeToPNG());
         Player.Print("picture saved: " + path + " (" + image.width + "x" + image.height + ")");
-        return Permission.Granted;
     }
 }

@@ -561,7 +561,7 @@ namespace GoogleARCore.Examples.HelloAR
 		public void SaveImage(string imageName)
 		{
 			Texture2D tex2D = theTexture2D();
-			NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(tex2D, "KidsAR", imageName);
+			NativeGallery.SaveImageToGallery(tex2D, "KidsAR", imageName);
 			Destroy (tex2D);
 		}
 

@@ -738,7 +738,7 @@ namespace GoogleARCore.Examples.HelloAR
         public void SaveImage(string imageName)
         {
             Texture2D tex = theTexture2D();
-            NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(tex, "KidsAR", imageName);
+            NativeGallery.SaveImageToGallery(tex, "KidsAR", imageName);
             Destroy(tex);
         }
 
