@@ -12,8 +12,8 @@ namespace GoogleARCore.Examples.HelloAR
 
     /// <summary>
     /// Places one model chosen by letter where a tap hits an ARCore plane or feature point, turns
-    /// it with a one-finger drag, and takes string commands ("Yes" or otherwise) whose names
-    /// suggest they come from the Android side.
+    /// it with a one-finger drag, and takes the Android side's string commands ("Yes" or
+    /// otherwise).
     /// </summary>
     public class ObjectPlacerController : MonoBehaviour
     {
